@@ -1,0 +1,37 @@
+using System;
+using Instructor.Model;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Instructor.View
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ViewNotePage : ContentPage
+    {
+		public ViewNotePage()
+		{
+			InitializeComponent();
+		}
+
+        /// <summary>
+        /// Update button: stores the bound Note, including text typed into the Editor, then
+        /// returns.
+        /// </summary>
+        void Button_Clicked(object sender, EventArgs e)
+        {
+            Note note = BindingContext as Note;
+            App.Database.AddUpdateStudentNoteAsync(note);
+            Navigation.PopAsync();
+        }
+
+        /// <summary>
+        /// Delete button: removes the bound Note, then returns.
+        /// </summary>
+        void Button_Clicked_1(object sender, EventArgs e)
+        {
+            Note  note = BindingContext as Note;
+            App.Database.DeleteNoteAsync(note);
+            Navigation.PopAsync();
+        }
+    }
+}
