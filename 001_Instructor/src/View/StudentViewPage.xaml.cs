@@ -1,4 +1,3 @@
-using Instructor.Database;
 using Instructor.Model;
 using System;
 using Xamarin.Forms;
