@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Instructor.Classes
+{
+    public interface IColourSelector
+    {
+        Task<int> GetColorInt();
+    }
+}

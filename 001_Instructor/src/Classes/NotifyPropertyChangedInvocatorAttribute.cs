@@ -1,0 +1,9 @@
+using System;
+
+namespace Instructor.Annotations
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+    }
+}
