@@ -44,11 +44,10 @@ namespace Instructor.View
                 // the view model holds the stored row rather than an object built here.
                 await App.Database.CreateNewProgressReportForStudent(_studentId);
                 viewModel.ProgressReport = await App.Database.GetProgressReportByStudentId(_studentId);
-                // SetSections is only called on this newly created path; a report that already
-                // existed goes straight to Refresh.
-                viewModel.SetSections();
             }
 
+            // Every loaded report, new or stored, gets its section notes and percentage.
+            viewModel.SetSections();
             //Refresh progress to show latest calculations
             viewModel.Refresh();
         }
