@@ -14,13 +14,13 @@ namespace Instructor.View
             Title = "Notes";
         }
 
-        private void Button_Clicked(object sender, EventArgs e)
+        private async void Button_Clicked(object sender, EventArgs e)
         {
             // BindingContext is the Note that StudentNotes created with StudentId and Date; the
             // Editor binding fills NoteContent.
             Note note = BindingContext as Note;
-            App.Database.AddUpdateStudentNoteAsync(note);
-            Navigation.PopAsync();
+            await App.Database.AddUpdateStudentNoteAsync(note);
+            await Navigation.PopAsync();
         }
     }
 }

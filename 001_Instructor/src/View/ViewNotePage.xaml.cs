@@ -17,21 +17,21 @@ namespace Instructor.View
         /// Update button: stores the bound Note, including text typed into the Editor, then
         /// returns.
         /// </summary>
-        void Button_Clicked(object sender, EventArgs e)
+        async void Button_Clicked(object sender, EventArgs e)
         {
             Note note = BindingContext as Note;
-            App.Database.AddUpdateStudentNoteAsync(note);
-            Navigation.PopAsync();
+            await App.Database.AddUpdateStudentNoteAsync(note);
+            await Navigation.PopAsync();
         }
 
         /// <summary>
         /// Delete button: removes the bound Note, then returns.
         /// </summary>
-        void Button_Clicked_1(object sender, EventArgs e)
+        async void Button_Clicked_1(object sender, EventArgs e)
         {
             Note  note = BindingContext as Note;
-            App.Database.DeleteNoteAsync(note);
-            Navigation.PopAsync();
+            await App.Database.DeleteNoteAsync(note);
+            await Navigation.PopAsync();
         }
     }
 }
