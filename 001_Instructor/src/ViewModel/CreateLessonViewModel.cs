@@ -167,6 +167,8 @@ namespace Instructor.ViewModel
 			if (Lesson.Id != 0)
 			{
 				await App.Database.DeleteLessonAsync(Lesson);
+                // The date picker keeps only the date, so the text takes the time from the pickers.
+                Lesson.StartDateTime = getStartDateTime();
                 SendStudentCancellationSMS(student);
 			}
 
