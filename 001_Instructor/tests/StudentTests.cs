@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using FormsHost;
+using Instructor.Model;
+using Instructor.View;
+using Xamarin.Forms;
+using Xunit;
+using static Instructor.Tests.AppDriver;
+
+namespace Instructor.Tests
+{
+    public class StudentTests
+    {
+        static StudentViewPage OpenStudent(NavigationPage navigation, Student student)
+        {
+            navigation.CurrentPage.Tap("Students");
+            navigation.Shown<StudentsPage>().Select<Student>(x => x.Id == student.Id);
+            var details = navigation.Shown<StudentViewPage>();
+            WaitFor(() => details.Find<Label>().Text == student.FirstName);
+            return details;
+        }
+
+        [Fact]
+        public void AddedStudentsAreListedByFirstName()
+        {
+            var navigation = Start();
+            navigation.CurrentPage.Tap("Students");
+            var students = navigation.Shown<StudentsPage>();
+
+            foreach (var (first, phone) in new[] { ("Zara", "07700900201"), ("Adam", "07700900202") })
+            {
+                ((IMenuItemController)students.ToolbarItems.Single(x => x.Text == "Add Student")).Activate();
+                var form = navigation.Shown<CreateStudentPage>();
+                form.Find<Entry>(0).Text = first;
+                form.Find<Entry>(1).Text = "Smith";
+                form.Find<Entry>(2).Text = phone;
+                form.Tap("Save");
+                navigation.Shown<StudentsPage>();
+            }
+
+            var list = students.Find<ListView>();
+            WaitFor(() => list.ItemsSource.OfType<Student>().Count(x => x.PhoneNumber == "07700900201" || x.PhoneNumber == "07700900202") == 2);
+            var listed = list.ItemsSource.OfType<Student>().ToList();
+            Assert.Contains(listed, x => x.FirstName == "Adam" && x.SecondName == "Smith" && x.PhoneNumber == "07700900202");
+            Assert.Equal(listed.Select(x => x.FirstName).OrderBy(x => x, StringComparer.Ordinal), listed.Select(x => x.FirstName));
+        }
+
+        [Fact]
+        public async Task EditedDetailsShowOnTheDetailsPage()
+        {
+            var student = AddStudent("Bella", "07700900301");
+            var navigation = Start();
+            var details = OpenStudent(navigation, student);
+            Assert.Equal(new[] { "Bella", "Tester", "07700900301" }, Screen.Find<Label>(details).Select(x => x.Text));
+
+            details.Tap("Edit Student Details");
+            var form = navigation.Shown<CreateStudentPage>();
+            Assert.Equal("07700900301", form.Find<Entry>(2).Text);
+            form.Find<Entry>(2).Text = "07700900399";
+            form.Tap("Save");
+
+            navigation.Shown<StudentViewPage>();
+            WaitFor(() => details.Find<Label>(2).Text == "07700900399");
+            Assert.Equal("07700900399", (await App.Database.GetStudent(student.Id)).PhoneNumber);
+        }
+
+        [Fact]
+        public async Task DeleteAsksFirstAndTakesTheFutureLessonsWithTheStudent()
+        {
+            var student = AddStudent("Carl");
+            var past = AddLesson(student, DateTime.Now.AddDays(-3));
+            var future = AddLesson(student, DateTime.Now.AddDays(3));
+            var navigation = Start();
+            var details = OpenStudent(navigation, student);
+
+            Platform.AlertAnswer = false;
+            details.Tap("Delete Student");
+            Assert.Equal(("Warning", "Are you sure you want to delete this student?"), Platform.Alerts.Last());
+            Assert.NotNull(await App.Database.GetStudent(student.Id));
+            Assert.Same(details, navigation.CurrentPage);
+
+            Platform.AlertAnswer = true;
+            details.Tap("Delete Student");
+            var students = navigation.Shown<StudentsPage>();
+            Assert.Null(await App.Database.GetStudent(student.Id));
+            Assert.Null(await App.Database.GetStudentLesson(future.Id));
+            Assert.NotNull(await App.Database.GetStudentLesson(past.Id));
+            WaitFor(() => students.Find<ListView>().ItemsSource.OfType<Student>().All(x => x.Id != student.Id));
+        }
+
+        [Fact]
+        public async Task NotesAreAddedListedUpdatedAndDeleted()
+        {
+            var student = AddStudent("Dora");
+            var navigation = Start();
+            OpenStudent(navigation, student).Tap("Notes");
+            var notes = navigation.Shown<StudentNotes>();
+
+            notes.Tap("Add Note");
+            var add = navigation.Shown<StudentAddNote>();
+            Assert.False(string.IsNullOrEmpty(add.Find<Label>().Text));
+            add.Find<Editor>().Text = "Good clutch control";
+            add.Tap("Add Note");
+
+            navigation.Shown<StudentNotes>().Select<Note>(x => x.NoteContent == "Good clutch control");
+            var view = navigation.Shown<ViewNotePage>();
+            var listed = (Note)view.BindingContext;
+            Assert.Equal(DateTime.Today, listed.Date.Date);
+            view.Find<Editor>().Text = "Needs work on hill starts";
+            var shownBefore = notes.Find<ListView>().ItemsSource;
+            view.Tap("Update");
+            // The note tapped is still selected until the list reloads.
+            WaitFor(() => notes.Find<ListView>().ItemsSource != shownBefore);
+
+            navigation.Shown<StudentNotes>().Select<Note>(x => x.NoteContent == "Needs work on hill starts");
+            navigation.Shown<ViewNotePage>().Tap("Delete");
+            var list = navigation.Shown<StudentNotes>().Find<ListView>();
+            WaitFor(() => list.ItemsSource.OfType<Note>().All(x => x.Id != listed.Id));
+            Assert.Empty(await App.Database.GetStudentNotesAsync(student.Id));
+        }
+    }
+}
