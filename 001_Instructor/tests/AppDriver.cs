@@ -2,10 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Threading;
+using System.Threading.Tasks;
 using FormsHost;
 using Instructor;
 using Instructor.Model;
+using Instructor.View;
 using Xamarin.Forms;
 using Xunit;
 
@@ -36,11 +37,21 @@ namespace Instructor.Tests
         }
 
         /// <summary>
-        /// Async OnAppearing handlers end on another thread, so their results are waited for.
+        /// Async OnAppearing handlers end later, so their results are waited for while the main
+        /// thread runs what they hand back to it.
         /// </summary>
         public static void WaitFor(Func<bool> condition)
         {
-            Assert.True(SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10)), "timed out waiting");
+            Assert.True(Platform.RunUntil(condition, TimeSpan.FromSeconds(10)), "timed out waiting");
+        }
+
+        /// <summary>
+        /// The result of a database call, waited for as the main thread waits.
+        /// </summary>
+        public static T Stored<T>(Task<T> query)
+        {
+            WaitFor(() => query.IsCompleted);
+            return query.Result;
         }
 
         public static T Shown<T>(this NavigationPage navigation) where T : Page
@@ -67,6 +78,19 @@ namespace Instructor.Tests
             var list = page.Find<ListView>();
             WaitFor(() => list.ItemsSource?.OfType<T>().Any(condition) == true);
             list.SelectedItem = list.ItemsSource.OfType<T>().First(condition);
+        }
+
+        /// <summary>
+        /// Home, then Students, then the student's details page.
+        /// </summary>
+        public static StudentViewPage OpenStudent(this NavigationPage navigation, Student student)
+        {
+            navigation.PopToRootAsync();
+            navigation.CurrentPage.Tap("Students");
+            navigation.Shown<StudentsPage>().Select<Student>(x => x.Id == student.Id);
+            var details = navigation.Shown<StudentViewPage>();
+            WaitFor(() => details.Find<Label>().Text == student.FirstName);
+            return details;
         }
 
         public static string[] Lines(this Page page)

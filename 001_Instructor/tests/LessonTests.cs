@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Threading.Tasks;
 using FormsHost;
 using Instructor.Classes;
 using Instructor.Model;
@@ -18,9 +17,7 @@ namespace Instructor.Tests
     {
         static StudentLessonsList OpenLessons(NavigationPage navigation, Student student)
         {
-            navigation.CurrentPage.Tap("Students");
-            navigation.Shown<StudentsPage>().Select<Student>(x => x.Id == student.Id);
-            navigation.Shown<StudentViewPage>().Tap("Lessons");
+            navigation.OpenStudent(student).Tap("Lessons");
             return navigation.Shown<StudentLessonsList>();
         }
 
@@ -64,7 +61,7 @@ namespace Instructor.Tests
         }
 
         [Fact]
-        public async Task FormStoresAndTextsTheBookingThenDeletesAndTextsTheCancellation()
+        public void FormStoresAndTextsTheBookingThenDeletesAndTextsTheCancellation()
         {
             var student = AddStudent("Finn", "07700900801");
             var navigation = Start();
@@ -74,7 +71,7 @@ namespace Instructor.Tests
             var form = ShownForm(navigation, student);
             form.Tap("Cancel");
             navigation.Shown<StudentLessonsList>();
-            Assert.Empty(await App.Database.GetStudentLessonsAsync(student.Id));
+            Assert.Empty(Stored(App.Database.GetStudentLessonsAsync(student.Id)));
 
             lessons.Tap("Add Lesson");
             form = ShownForm(navigation, student);
@@ -86,18 +83,18 @@ namespace Instructor.Tests
             form.Tap("Update");
 
             navigation.Shown<StudentLessonsList>();
-            var stored = Assert.Single(await App.Database.GetStudentLessonsAsync(student.Id));
+            var stored = Assert.Single(Stored(App.Database.GetStudentLessonsAsync(student.Id)));
             Assert.Equal((Day(2, 10), Day(2, 10).AddMinutes(90), 30.5, "Finn"), (stored.StartDateTime, stored.EndDateTime, stored.Price, stored.StudentName));
             Assert.Equal(("07700900801", $"Hi Finn, your lesson has been booked on  {Shown(Day(2, 10))} for 1 hour 30 minutes"), Platform.Sms.Sent.Last());
 
             lessons.Select<LessonForDisplay>(x => x.Lesson.Id == stored.Id);
             ShownForm(navigation).Tap("Delete");
             navigation.Shown<StudentLessonsList>();
-            Assert.Null(await App.Database.GetStudentLesson(stored.Id));
+            Assert.Null(Stored(App.Database.GetStudentLesson(stored.Id)));
             Assert.Equal(("07700900801", $"Hi Finn, your lesson on {Shown(Day(2, 10))} has been cancelled"), Platform.Sms.Sent.Last());
         }
         [Fact]
-        public async Task FormRefusesALessonWithoutStudentInThePastOrEndingBeforeItStarts()
+        public void FormRefusesALessonWithoutStudentInThePastOrEndingBeforeItStarts()
         {
             var student = AddStudent("Gina");
             var navigation = Start();
@@ -123,7 +120,7 @@ namespace Instructor.Tests
             RefusedWith(form => form.Find<Picker>().SelectedItem = null);
             RefusedWith(form => form.Find<DatePicker>().Date = Day(-1, 0));
             RefusedWith(form => form.Find<TimePicker>(1).Time = new TimeSpan(9, 0, 0));
-            Assert.Empty(await App.Database.GetStudentLessonsAsync(student.Id));
+            Assert.Empty(Stored(App.Database.GetStudentLessonsAsync(student.Id)));
         }
 
         [Fact]
@@ -146,25 +143,26 @@ namespace Instructor.Tests
         }
 
         [Fact]
-        public async Task ColourFollowsTheLastLessonsColour()
+        public void ColourFollowsTheLastLessonsColour()
         {
+            Start();
             var selector = Factory.GetColorSelector();
             // A colour outside the palette, such as a new lesson's 0, gives the first colour.
             var lesson = AddLesson(AddStudent("Iris"), Day(9, 11));
-            var first = await selector.GetColorInt();
+            var first = Stored(selector.GetColorInt());
 
             lesson.IntColor = first;
-            await App.Database.AddUpdateLessonAsync(lesson);
-            var second = await selector.GetColorInt();
+            Stored(App.Database.AddUpdateLessonAsync(lesson));
+            var second = Stored(selector.GetColorInt());
             Assert.NotEqual(first, second);
 
             lesson.IntColor = 12345;
-            await App.Database.AddUpdateLessonAsync(lesson);
-            Assert.Equal(first, await selector.GetColorInt());
+            Stored(App.Database.AddUpdateLessonAsync(lesson));
+            Assert.Equal(first, Stored(selector.GetColorInt()));
         }
 
         [Fact]
-        public async Task DiaryShowsOpensAddsAndMovesLessons()
+        public void DiaryShowsOpensAddsAndMovesLessons()
         {
             var student = AddStudent("Jack");
             var navigation = Start();
@@ -204,10 +202,10 @@ namespace Instructor.Tests
 
             WaitFor(() => Jacks().Length == 2 && Jacks()[0] != appointments[0]);
             schedule.DragAppointment(Jacks()[0], Day(8, 15));
-            WaitFor(() => App.Database.GetStudentLesson(lessonId).Result.StartDateTime == Day(8, 15));
-            Assert.Equal(Day(8, 16), (await App.Database.GetStudentLesson(lessonId)).EndDateTime);
+            WaitFor(() => Stored(App.Database.GetStudentLesson(lessonId)).StartDateTime == Day(8, 15));
+            Assert.Equal(Day(8, 16), Stored(App.Database.GetStudentLesson(lessonId)).EndDateTime);
 
-            await navigation.PopAsync();
+            navigation.PopAsync();
             navigation.CurrentPage.Tap("Diary");
             schedule = navigation.Shown<Diary>().Find<SfSchedule>();
             WaitFor(() => schedule.DataSource != null);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using FormsHost;
 using Instructor.Model;
 using Instructor.View;
@@ -12,15 +11,6 @@ namespace Instructor.Tests
 {
     public class StudentTests
     {
-        static StudentViewPage OpenStudent(NavigationPage navigation, Student student)
-        {
-            navigation.CurrentPage.Tap("Students");
-            navigation.Shown<StudentsPage>().Select<Student>(x => x.Id == student.Id);
-            var details = navigation.Shown<StudentViewPage>();
-            WaitFor(() => details.Find<Label>().Text == student.FirstName);
-            return details;
-        }
-
         [Fact]
         public void AddedStudentsAreListedByFirstName()
         {
@@ -47,11 +37,11 @@ namespace Instructor.Tests
         }
 
         [Fact]
-        public async Task EditedDetailsShowOnTheDetailsPage()
+        public void EditedDetailsShowOnTheDetailsPage()
         {
             var student = AddStudent("Bella", "07700900301");
             var navigation = Start();
-            var details = OpenStudent(navigation, student);
+            var details = navigation.OpenStudent(student);
             Assert.Equal(new[] { "Bella", "Tester", "07700900301" }, Screen.Find<Label>(details).Select(x => x.Text));
 
             details.Tap("Edit Student Details");
@@ -62,39 +52,39 @@ namespace Instructor.Tests
 
             navigation.Shown<StudentViewPage>();
             WaitFor(() => details.Find<Label>(2).Text == "07700900399");
-            Assert.Equal("07700900399", (await App.Database.GetStudent(student.Id)).PhoneNumber);
+            Assert.Equal("07700900399", Stored(App.Database.GetStudent(student.Id)).PhoneNumber);
         }
 
         [Fact]
-        public async Task DeleteAsksFirstAndTakesTheFutureLessonsWithTheStudent()
+        public void DeleteAsksFirstAndTakesTheFutureLessonsWithTheStudent()
         {
             var student = AddStudent("Carl");
             var past = AddLesson(student, DateTime.Now.AddDays(-3));
             var future = AddLesson(student, DateTime.Now.AddDays(3));
             var navigation = Start();
-            var details = OpenStudent(navigation, student);
+            var details = navigation.OpenStudent(student);
 
             Platform.AlertAnswer = false;
             details.Tap("Delete Student");
             Assert.Equal(("Warning", "Are you sure you want to delete this student?"), Platform.Alerts.Last());
-            Assert.NotNull(await App.Database.GetStudent(student.Id));
+            Assert.NotNull(Stored(App.Database.GetStudent(student.Id)));
             Assert.Same(details, navigation.CurrentPage);
 
             Platform.AlertAnswer = true;
             details.Tap("Delete Student");
             var students = navigation.Shown<StudentsPage>();
-            Assert.Null(await App.Database.GetStudent(student.Id));
-            Assert.Null(await App.Database.GetStudentLesson(future.Id));
-            Assert.NotNull(await App.Database.GetStudentLesson(past.Id));
+            Assert.Null(Stored(App.Database.GetStudent(student.Id)));
+            Assert.Null(Stored(App.Database.GetStudentLesson(future.Id)));
+            Assert.NotNull(Stored(App.Database.GetStudentLesson(past.Id)));
             WaitFor(() => students.Find<ListView>().ItemsSource.OfType<Student>().All(x => x.Id != student.Id));
         }
 
         [Fact]
-        public async Task NotesAreAddedListedUpdatedAndDeleted()
+        public void NotesAreAddedListedUpdatedAndDeleted()
         {
             var student = AddStudent("Dora");
             var navigation = Start();
-            OpenStudent(navigation, student).Tap("Notes");
+            navigation.OpenStudent(student).Tap("Notes");
             var notes = navigation.Shown<StudentNotes>();
 
             notes.Tap("Add Note");
@@ -117,7 +107,7 @@ namespace Instructor.Tests
             navigation.Shown<ViewNotePage>().Tap("Delete");
             var list = navigation.Shown<StudentNotes>().Find<ListView>();
             WaitFor(() => list.ItemsSource.OfType<Note>().All(x => x.Id != listed.Id));
-            Assert.Empty(await App.Database.GetStudentNotesAsync(student.Id));
+            Assert.Empty(Stored(App.Database.GetStudentNotesAsync(student.Id)));
         }
     }
 }

@@ -2,7 +2,9 @@
 // Xamarin.Forms platform without a screen. Pages get their appearing and disappearing as the
 // NavigationPage pushes and pops, alerts are recorded and answered, and nothing is drawn.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -50,42 +52,88 @@ namespace FormsHost
             });
         }
 
+        static MainLoop mainLoop;
+
         /// <summary>
-        /// Shows the application's main page, as the phone does when the app starts.
+        /// Shows the application's main page, as the phone does when the app starts. The calling
+        /// thread becomes the main thread: what the app hands back to it (await continuations,
+        /// BeginInvokeOnMainThread) runs there while RunUntil waits.
         /// </summary>
         public static void Start(Application application)
         {
-            var mainPage = application.MainPage;
-            mainPage.IsPlatformEnabled = true;
-            if (mainPage is NavigationPage navigationPage)
+            mainLoop = new MainLoop();
+            SynchronizationContext.SetSynchronizationContext(mainLoop);
+            application.MainPage.IsPlatformEnabled = true;
+            if (application.MainPage is NavigationPage navigationPage)
             {
-                navigationPage.CurrentPage.IsPlatformEnabled = true;
-                navigationPage.Pushed += (sender, e) =>
+                var shown = navigationPage.CurrentPage;
+                shown.IsPlatformEnabled = true;
+                void Navigated(object sender, EventArgs e)
                 {
-                    var stack = navigationPage.Navigation.NavigationStack;
-                    stack[stack.Count - 2].SendDisappearing();
-                    e.Page.IsPlatformEnabled = true;
-                    e.Page.SendAppearing();
-                };
-                navigationPage.Popped += (sender, e) =>
-                {
-                    e.Page.SendDisappearing();
-                    navigationPage.CurrentPage.SendAppearing();
-                };
+                    shown.SendDisappearing();
+                    shown = navigationPage.CurrentPage;
+                    shown.IsPlatformEnabled = true;
+                    shown.SendAppearing();
+                }
+                navigationPage.Pushed += Navigated;
+                navigationPage.Popped += Navigated;
+                navigationPage.PoppedToRoot += Navigated;
             }
-            mainPage.SendAppearing();
+            application.MainPage.SendAppearing();
+        }
+
+        /// <summary>
+        /// Runs what is handed to the main thread until the condition holds or the time is up;
+        /// tells which.
+        /// </summary>
+        public static bool RunUntil(Func<bool> condition, TimeSpan timeout)
+        {
+            return mainLoop.RunUntil(condition, timeout);
+        }
+
+        internal static bool OnMainThread => SynchronizationContext.Current == mainLoop;
+
+        internal static void BeginInvokeOnMainThread(Action action)
+        {
+            if (OnMainThread)
+                action();
+            else
+                mainLoop.Post(state => action(), null);
+        }
+    }
+
+    /// <summary>
+    /// The main thread's queue, as a phone's UI thread has one.
+    /// </summary>
+    class MainLoop : SynchronizationContext
+    {
+        readonly BlockingCollection<(SendOrPostCallback Callback, object State)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+
+        public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
+
+        public bool RunUntil(Func<bool> condition, TimeSpan timeout)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed > timeout)
+                    return false;
+                if (queue.TryTake(out var item, 10))
+                    item.Callback(item.State);
+            }
+            return true;
         }
     }
 
     class PlatformServices : IPlatformServices
     {
-        public bool IsInvokeRequired => false;
+        public bool IsInvokeRequired => !Platform.OnMainThread;
 
         public string RuntimePlatform => "FormsHost";
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action) => Platform.BeginInvokeOnMainThread(action);
 
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
 
@@ -115,7 +163,7 @@ namespace FormsHost
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(state => { if (!callback()) timer.Dispose(); }, null, interval, interval);
+            timer = new Timer(state => BeginInvokeOnMainThread(() => { if (!callback()) timer.Dispose(); }), null, interval, interval);
         }
 
         public Ticker CreateTicker() => throw new NotSupportedException("No screen to animate.");

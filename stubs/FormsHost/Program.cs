@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Instructor;
 using Xamarin.Forms;
 
@@ -19,7 +18,7 @@ namespace FormsHost
             var home = ((NavigationPage)app.MainPage).CurrentPage;
             // The home page's message is set once its lessons have loaded.
             var message = Screen.Find<Label>(home).First();
-            if (!SpinWait.SpinUntil(() => message.Text != null, TimeSpan.FromSeconds(30)))
+            if (!Platform.RunUntil(() => message.Text != null, TimeSpan.FromSeconds(30)))
                 throw new TimeoutException("The home page's lessons did not load.");
             foreach (var line in Screen.Lines(home))
                 Console.WriteLine(line);
