@@ -93,6 +93,7 @@ namespace Instructor.Tests
             Assert.Null(Stored(App.Database.GetStudentLesson(stored.Id)));
             Assert.Equal(("07700900801", $"Hi Finn, your lesson on {Shown(Day(2, 10))} has been cancelled"), Platform.Sms.Sent.Last());
         }
+
         [Fact]
         public void FormRefusesALessonWithoutStudentInThePastOrEndingBeforeItStarts()
         {
