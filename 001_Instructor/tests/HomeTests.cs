@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using FormsHost;
@@ -28,7 +29,7 @@ namespace Instructor.Tests
             Assert.Equal(new[] { "Home", "[Students]", "[Diary]", "[Stats]", "Tap a lesson to text the student a reminder" }, lines.Take(5));
             var hannah = lines.Where(x => x.StartsWith("Hannah ")).ToList();
             Assert.Equal(2, hannah.Count);
-            Assert.Equal("Hannah " + soon.ToString("ddd dd/MM/yyyy HH:mm"), hannah[0]);
+            Assert.Equal("Hannah " + soon.ToString("ddd dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture), hannah[0]);
             Assert.Equal("     1 hour 30 minutes", lines[Array.IndexOf(lines, hannah[0]) + 1]);
             Assert.Equal("     2 hours", lines[Array.IndexOf(lines, hannah[1]) + 1]);
         }
@@ -45,7 +46,7 @@ namespace Instructor.Tests
             WaitFor(() => Platform.Sms.Sent.Any(x => x.PhoneNumber == "07700900111"));
             var text = Platform.Sms.Sent.Last(x => x.PhoneNumber == "07700900111").Message;
             Assert.Contains("Ivan", text);
-            Assert.Contains(lesson.StartDateTime.ToString("ddd dd/MM/yyyy HH:mm"), text);
+            Assert.Contains(lesson.StartDateTime.ToString("ddd dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture), text);
         }
     }
 }
