@@ -46,9 +46,10 @@ namespace Instructor.ViewModel
 
           // The write runs on a background task and is not awaited, so the setter returns before
           // the row is stored and the UI does not wait on the database. Each change starts its own
-          // task. The lambda reads ProgressReport only when it runs, so it saves whichever report
-          // is current at that moment, with all edits made so far.
-          Task.Factory.StartNew(()=> App.Database.SaveProgressReport(ProgressReport));
+          // task, which saves the report that was edited, with all edits made so far, even if
+          // another report is assigned before it runs.
+          var progressReport = ProgressReport;
+          Task.Factory.StartNew(()=> App.Database.SaveProgressReport(progressReport));
         }
 
         /// <summary>
