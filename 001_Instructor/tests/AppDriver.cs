@@ -7,6 +7,7 @@ using FormsHost;
 using Instructor;
 using Instructor.Model;
 using Instructor.View;
+using SQLite;
 using Xamarin.Forms;
 using Xunit;
 
@@ -52,6 +53,15 @@ namespace Instructor.Tests
         {
             WaitFor(() => query.IsCompleted);
             return query.Result;
+        }
+
+        /// <summary>
+        /// Holds the app's database connection, as slow storage would, until disposed.
+        /// </summary>
+        public static IDisposable DatabaseBusy()
+        {
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Instructor.db3");
+            return new SQLiteAsyncConnection(path).GetConnection().Lock();
         }
 
         public static T Shown<T>(this NavigationPage navigation) where T : Page

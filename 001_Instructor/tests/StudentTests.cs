@@ -99,12 +99,22 @@ namespace Instructor.Tests
             Assert.Equal(DateTime.Today, listed.Date.Date);
             view.Find<Editor>().Text = "Needs work on hill starts";
             var shownBefore = notes.Find<ListView>().ItemsSource;
-            view.Tap("Update");
+            using (DatabaseBusy())
+            {
+                view.Tap("Update");
+                // The page stays until the note is stored.
+                Assert.Same(view, navigation.CurrentPage);
+            }
             // The note tapped is still selected until the list reloads.
             WaitFor(() => notes.Find<ListView>().ItemsSource != shownBefore);
 
             navigation.Shown<StudentNotes>().Select<Note>(x => x.NoteContent == "Needs work on hill starts");
-            navigation.Shown<ViewNotePage>().Tap("Delete");
+            view = navigation.Shown<ViewNotePage>();
+            using (DatabaseBusy())
+            {
+                view.Tap("Delete");
+                Assert.Same(view, navigation.CurrentPage);
+            }
             var list = navigation.Shown<StudentNotes>().Find<ListView>();
             WaitFor(() => list.ItemsSource.OfType<Note>().All(x => x.Id != listed.Id));
             Assert.Empty(Stored(App.Database.GetStudentNotesAsync(student.Id)));
