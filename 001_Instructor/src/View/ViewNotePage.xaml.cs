@@ -17,7 +17,7 @@ namespace Instructor.View
         /// Update button: stores the bound Note, including text typed into the Editor, then
         /// returns.
         /// </summary>
-        async void Button_Clicked(object sender, EventArgs e)
+        async void UpdateButton_Clicked(object sender, EventArgs e)
         {
             Note note = BindingContext as Note;
             await App.Database.AddUpdateStudentNoteAsync(note);
@@ -27,7 +27,7 @@ namespace Instructor.View
         /// <summary>
         /// Delete button: removes the bound Note, then returns.
         /// </summary>
-        async void Button_Clicked_1(object sender, EventArgs e)
+        async void DeleteButton_Clicked(object sender, EventArgs e)
         {
             Note  note = BindingContext as Note;
             await App.Database.DeleteNoteAsync(note);
