@@ -147,8 +147,7 @@ namespace Instructor
 
         public Task<ProgressReport> GetProgressReportByStudentId(int id)
         {
-            var report = database.Table<ProgressReport>().Where(x => x.StrudentId == id).FirstOrDefaultAsync();
-            return report;
+            return database.Table<ProgressReport>().Where(x => x.StrudentId == id).FirstOrDefaultAsync();
         }
 
         public Task<int> CreateNewProgressReportForStudent(int id)
@@ -185,14 +184,14 @@ namespace Instructor
         {
             // Every lesson is loaded and the last one in table order is taken, not the one with
             // the latest StartDateTime.
-            var lastLesson = await database.Table<Lesson>().ToListAsync();
-            if(lastLesson.Count == 0)
+            var lessons = await database.Table<Lesson>().ToListAsync();
+            if(lessons.Count == 0)
             {
                 // An empty table yields a new, unsaved Lesson with Id 0 rather than null, so
                 // callers need no null check.
                 return new Lesson();
             }
-            return lastLesson.LastOrDefault();
+            return lessons.LastOrDefault();
         }
     }
 }
