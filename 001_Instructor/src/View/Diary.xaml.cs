@@ -55,8 +55,7 @@ namespace Instructor.View
                 LessonsListModel selectedLesson = e.SelectedItem as LessonsListModel;
                 ILessonTimesFunctions lessonFunctions = Factory.GetLessonTimesFunctions();
                 IColourSelector colourSelector = Factory.GetColorSelector();
-                CreateLessonViewModel createLessonViewModel;
-                createLessonViewModel = new CreateLessonViewModel(selectedLesson.Lesson, lessonFunctions, colourSelector);
+                CreateLessonViewModel createLessonViewModel = new CreateLessonViewModel(selectedLesson.Lesson, lessonFunctions, colourSelector);
                 await Navigation.PushAsync(new CreateLessonPage(createLessonViewModel));
             }
         }

@@ -192,7 +192,7 @@ namespace Instructor.ViewModel
 			int minutes = _startTime.Minutes;
 
 			// Seconds are set to zero, and the days part of the TimeSpan is not used.
-			return new DateTime(year, month, day, hour, minutes, 0); ;
+			return new DateTime(year, month, day, hour, minutes, 0);
 		}
 
         private DateTime getEndDateTime()
@@ -204,7 +204,7 @@ namespace Instructor.ViewModel
             int hour = _endTime.Hours;
             int minutes = _endTime.Minutes;
 
-            return new DateTime(year, month, day, hour, minutes, 0); ;
+            return new DateTime(year, month, day, hour, minutes, 0);
         }
 
         public DateTime EndDate
